@@ -257,7 +257,7 @@ public class GameLogic : MonoBehaviour {
                         {
                             if (!grid[i, k-1].isParked)
                             {
-                                if (grid[i, k-1].nominal != grid[i, k].nominal) {
+                                if (grid[i, k-1].nominal != grid[i, k].nominal || grid[i, k-1].merged) {
                                     break;
                                 }
                                 if (grid[i, k-1].nominal == grid[i, k].nominal && grid[i, k-1].merged == false) {
@@ -316,7 +316,7 @@ public class GameLogic : MonoBehaviour {
                         {
                             if (!grid[i, k + 1].isParked)
                             {
-                                if (grid[i, k + 1].nominal != grid[i, k].nominal) {
+                                if (grid[i, k + 1].nominal != grid[i, k].nominal || grid[i, k + 1].merged) {
                                     break;
                                 }
                                 if (grid[i, k + 1].nominal == grid[i, k].nominal && grid[i, k + 1].merged == false) {
@@ -375,7 +375,7 @@ public class GameLogic : MonoBehaviour {
                         {
                             if (!grid[k-1, i].isParked)
                             {
-                                if (grid[k-1, i].nominal != grid[k, i].nominal) {
+                                if (grid[k-1, i].nominal != grid[k, i].nominal || grid[k-1, i].merged) {
                                     break;
                                 }
                                 if (grid[k - 1, i].nominal == grid[k, i].nominal && grid[k - 1, i].merged == false) {
@@ -433,7 +433,7 @@ public class GameLogic : MonoBehaviour {
                         {
                             if (!grid[k+1, i].isParked)
                             {
-                                if (grid[k+1, i].nominal != grid[k, i].nominal)
+                                if (grid[k+1, i].nominal != grid[k, i].nominal || grid[k+1, i].merged)
                                 {
                                     break;
                                 }
