@@ -17,6 +17,8 @@ static class Play
     // A new install: no PlayerPrefs, at Splash and on to the main menu.
     public static void Fresh()
     {
+        if (prefs != null)
+            File.Delete(prefs);
         prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
         Restart();
     }
