@@ -36,8 +36,8 @@ namespace UnityEngine
         {
             frames++;
             foreach (GameObject o in objects.ToArray())
-                foreach (Component component in o.components)
-                    if (o.active && component is Behaviour behaviour && behaviour.enabled && !behaviour.started)
+                foreach (Behaviour behaviour in Behaviours(o))
+                    if (!behaviour.started)
                     {
                         behaviour.started = true;
                         Call(behaviour, "Start");
@@ -61,9 +61,16 @@ namespace UnityEngine
 
         internal static void Send(GameObject o, string message)
         {
+            foreach (Behaviour behaviour in Behaviours(o))
+                Call(behaviour, message);
+        }
+
+        // The enabled behaviours of an active object: those that get messages.
+        static IEnumerable<Behaviour> Behaviours(GameObject o)
+        {
             foreach (Component component in o.components)
                 if (o.active && component is Behaviour behaviour && behaviour.enabled)
-                    Call(behaviour, message);
+                    yield return behaviour;
         }
 
         static void Call(Behaviour behaviour, string message)
