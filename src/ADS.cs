@@ -44,8 +44,8 @@ public class ADS : MonoBehaviour
 		// check when destroing (other things are throwing exceptions)
 	private bool bannerCreated;
 	/// <summary>
-	/// These flags let DestroyAllAds skip ads that were never created or were already destroyed
-	/// after a failure, close or leave.
+	/// These flags let DestroyAllAds and ShowInt skip ads that were never created or were already
+	/// destroyed after a failure, close or leave.
 	/// </summary>
 	private bool intCreated;
 
@@ -261,8 +261,8 @@ public class ADS : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Only this handler sets errBanner to "Loaded", and the public methods treat that string as
-	/// the loaded flag. A later failure overwrites it with the error message.
+	/// Only this handler sets errBanner to "Loaded", and ShowBanner and HideBanner treat that string
+	/// as the loaded flag. A later failure overwrites it with the error message.
 	/// </summary>
 	public void HandleAdLoaded(object sender, System.EventArgs args) 
 	{
@@ -412,7 +412,7 @@ public class ADS : MonoBehaviour
 		if(adsEnabled)
 		{
 			// check if it was loaded
-			if(errBanner == "Loaded")
+			if(intCreated && interstitial.IsLoaded())
 			{
 				// show
 				interstitial.Show();
