@@ -197,6 +197,10 @@ public class PlayerRate : MonoBehaviour
 
 		public int slot = 0;
 
+		// Failed loads and saves left before they are no longer sent again.
+		int loadAttempt = 100;
+		int saveAttempt = 100;
+
 		public CloudSaver ()
 		{
 		}
@@ -219,17 +223,19 @@ public class PlayerRate : MonoBehaviour
 
 		public void OnStateLoaded (bool success, int slot, byte[] data)
 		{
-			// A failed load is requested again straight away, with no limit on retries.
-			if (success)
+			// A failed load is requested again straight away until 100 loads have failed; a slot that
+			// was never saved gives no bytes and leaves serverBest as it was.
+			if (success && data != null)
 				serverBest = (int)((data [0] << 24) | (data [1] << 16) | (data [2] << 8) | (data [3]));
-			else
+			else if (!success && --loadAttempt > 0)
 				LoadState ();
 		}
 
 		public void OnStateSaved (bool success, int slot)
 		{
-			// A failed save is sent again straight away with the current best value.
-			if (!success)
+			// A failed save is sent again straight away with the current best value, until 100 saves
+			// have failed.
+			if (!success && --saveAttempt > 0)
 				SaveState ();
 		}
 
