@@ -24,8 +24,8 @@ public class Autologin : MonoBehaviour {
             menu.gameState.autologin = true;
         }
 
-        SetAutologin();
         spriteState.pressedSprite = spriteDown;
+        SetAutologin();
     }
 
     void Update()
