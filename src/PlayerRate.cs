@@ -226,7 +226,7 @@ public class PlayerRate : MonoBehaviour
 			// A failed load is requested again straight away until 100 loads have failed; a slot that
 			// was never saved gives no bytes and leaves serverBest as it was.
 			if (success && data != null)
-				serverBest = (int)((data [0] << 24) | (data [1] << 16) | (data [2] << 8) | (data [3]));
+				serverBest = (data [0] << 24) | (data [1] << 16) | (data [2] << 8) | data [3];
 			else if (!success && --loadAttempt > 0)
 				LoadState ();
 		}
@@ -245,8 +245,8 @@ public class PlayerRate : MonoBehaviour
 		/// </summary>
 		public byte[] OnStateConflict (int slot, byte[] local, byte[] server)
 		{
-			int localData = (int)((local [0] << 24) | (local [1] << 16) | (local [2] << 8) | local [3]);
-			int serverData = (int)((server [0] << 24) | (server [1] << 16) | (server [2] << 8) | server [3]);
+			int localData = (local [0] << 24) | (local [1] << 16) | (local [2] << 8) | local [3];
+			int serverData = (server [0] << 24) | (server [1] << 16) | (server [2] << 8) | server [3];
 			if (localData > serverData) {
 				return local;
 			} else {
