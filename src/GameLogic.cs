@@ -162,7 +162,7 @@ public class GameLogic : MonoBehaviour {
     }
 
     public int GetPos(int x, int y) {
-        return y+4*x;
+        return y+size*x;
     }
     
 
