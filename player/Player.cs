@@ -55,7 +55,7 @@ public static class Player
     }
 
     // A touch that begins at one place in a frame and ends at another in the next.
-    static void Touch(float x, float y, float toX, float toY)
+    public static void Touch(float x, float y, float toX, float toY)
     {
         Engine.touches = new[] { new Touch { phase = TouchPhase.Began, position = new Vector2(x, y) } };
         Engine.Frame();

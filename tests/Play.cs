@@ -56,9 +56,7 @@ static class Play
     // A touch that begins mid-screen and ends moved by dx, dy in the next frame.
     public static void Swipe(float dx, float dy)
     {
-        Engine.touches = new[] { new Touch { phase = TouchPhase.Began, position = new Vector2(540, 960) } };
-        Engine.Frame();
-        Engine.touches = new[] { new Touch { phase = TouchPhase.Ended, position = new Vector2(540 + dx, 960 + dy) } };
+        Player.Touch(540, 960, 540 + dx, 960 + dy);
     }
 
     public static GameState State { get { return GameObject.Find("GameState").GetComponent<GameState>(); } }
